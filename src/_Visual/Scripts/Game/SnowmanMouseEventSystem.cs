@@ -1,0 +1,7 @@
+using EduUtils.Events;
+
+[System.Serializable]
+public class SnowmanMouseEventSystem : GenericMouseEvent<SnowmanController>
+{
+
+}
