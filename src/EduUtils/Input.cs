@@ -1,0 +1,2 @@
+// Imported by some games; holds nothing they use.
+namespace EduUtils.Input { }
