@@ -28,7 +28,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects) { g.destroyed = true; g.comps.ForEach(c => c.destroyed = true); }
 			objects.Clear(); roots.Clear(); destroys.Clear(); coroutines.Clear(); invokes.Clear(); contacts.Clear();
 			loaded = false; frame = 0; Time.time = 0;
-			Input.Release(); Input.mousePosition = Vector3.zero;
+			Input.Reset();
 			DG.Tweening.DOTween.Reset();
 		}
 

@@ -93,6 +93,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) => button == 0 && held;
 		internal static void Press() { held = true; downFrame = Driver.frame + 1; }
 		internal static void Release() { if (held) upFrame = Driver.frame + 1; held = false; }
+		internal static void Reset() { held = false; downFrame = upFrame = -1; mousePosition = Vector3.zero; }
 	}
 
 	public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
