@@ -185,7 +185,6 @@ namespace UnityEngine
 			c.Resume();
 			return c;
 		}
-		public void StopAllCoroutines() => Driver.coroutines.RemoveAll(c => c.owner == this);
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Driver.invokes.Add(new Driver.Timer { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
