@@ -33,7 +33,7 @@ public class BusTests
 		for (int k = seats + 1; k > 0; k--) Host.Click("kid");
 		Host.Click("trafficLight");
 		Assert.Equal("sound: bad", log.Last());
-		Assert.Equal(2, Object.FindObjectsOfType<SpriteRenderer>().Count(s => s.name.StartsWith("life")));
+		Assert.Equal(2, Play.Lives());
 		Host.Click("reload");
 		Assert.True(Play.Until(AtStation));
 		Assert.Equal(2, log.Count(l => l.StartsWith("sound: free seats")));

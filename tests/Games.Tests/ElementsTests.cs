@@ -38,8 +38,7 @@ public class ElementsTests
 		ClickSide(Element().CurrentChildIndex, false);
 		ClickSide(Element().CurrentChildIndex, false);
 		Assert.Equal(1, log.Count(l => l == "sound: bad"));
-		Assert.Null(Host.Find("life2"));
-		Assert.NotNull(Host.Find("life1"));
+		Assert.Equal(2, Play.Lives());
 		Host.Wait(1);
 		ClickSide(Element().CurrentChildIndex);
 		Assert.True(Play.Until(() => log.Contains("Good!")));

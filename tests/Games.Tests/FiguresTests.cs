@@ -37,7 +37,7 @@ public class FiguresTests
 		ClickOn(wrong);
 		ClickOn(wrong);
 		Assert.Equal(1, log.Count(l => l == "sound: bad"));
-		Assert.Equal(2, Game().lifeHud.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+		Assert.Equal(2, Play.Lives());
 		Assert.False(wrong.GetComponent<BoxCollider2D>().enabled);
 	}
 }

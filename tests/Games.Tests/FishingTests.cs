@@ -38,6 +38,6 @@ public class FishingTests
 		Hook(Target(false));
 		Assert.True(Play.Until(() => log.Contains("sound: bad"), 3));
 		Assert.NotNull(Host.Find("poof(Clone)"));
-		Assert.Equal(2, Host.Find("lives").Cast<Transform>().Count(t => t.gameObject.activeSelf));
+		Assert.Equal(2, Play.Lives());
 	}
 }

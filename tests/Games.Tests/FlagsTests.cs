@@ -38,6 +38,6 @@ public class FlagsTests
 		ClickOn(wrong);
 		Assert.NotNull(wrong.GetComponent<_2dxFX_AL_GrayScale>());
 		Assert.Equal(1, log.Count(l => l == "sound: bad"));
-		Assert.True(Host.Find("life1") != null && Host.Find("life2") == null);
+		Assert.Equal(2, Play.Lives());
 	}
 }

@@ -36,6 +36,6 @@ public class LetterTests
 		Host.Click(wrong);
 		Host.Click(wrong);
 		Assert.Equal(1, log.Count(l => l == "sound: bad"));
-		Assert.Equal(2, Host.Find("lives").Cast<Transform>().Count(t => t.gameObject.activeSelf));
+		Assert.Equal(2, Play.Lives());
 	}
 }

@@ -36,7 +36,7 @@ public class OznTests
 		ClickOn(other);
 		Assert.NotNull(other.CurrentChild.GetComponent<_2dxFX_GrayScale>());
 		Assert.Equal("sound: bad", log.Last());
-		Assert.Equal(2, Object.FindObjectsOfType<SpriteRenderer>().Count(s => s.name.StartsWith("life")));
+		Assert.Equal(2, Play.Lives());
 		Host.Wait(0.1f);
 		Assert.NotEqual(0, other.transform.eulerAngles.z);
 	}

@@ -45,6 +45,6 @@ public class PlatesTests
 		Host.Click(wrongPart.transform.position.x, wrongPart.transform.position.y);
 		Assert.True(wrongPart == null);
 		Assert.Equal(2, log.Count(l => l == "sound: bad"));
-		Assert.True(Host.Find("life0") != null && Host.Find("life1") == null);
+		Assert.Equal(1, Play.Lives());
 	}
 }

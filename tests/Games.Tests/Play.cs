@@ -1,6 +1,7 @@
 // Test helpers: start a game's scene from examples/Play with a seed and keep what it logs.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,9 @@ static class Play
 		Assert.True(Host.Start(game));
 		return log;
 	}
+
+	// The life icons still shown by the scene's LifeHUD.
+	public static int Lives() => Host.Find("lives").Cast<Transform>().Count(t => t.gameObject.activeSelf);
 
 	// Lets the game run until the condition holds (false after the time is up).
 	public static bool Until(Func<bool> condition, float seconds = 30)

@@ -34,7 +34,7 @@ public class SnowmanTests
 		Host.Wait(1);
 		Assert.Contains("sound: bad", log);
 		Assert.NotNull(Host.Find(Snowman(Board(), false)).GetComponent<_2dxFX_GrayScale>());
-		Assert.Equal(2, Host.Find("lives").Cast<Transform>().Count(t => t.gameObject.activeSelf));
+		Assert.Equal(2, Play.Lives());
 		Host.Click("relisten");
 		Assert.Equal(2, log.Count(l => l == word));
 	}

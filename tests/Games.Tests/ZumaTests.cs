@@ -42,6 +42,6 @@ public class ZumaTests
 		Host.Wait(0.1f);
 		Assert.True(o == null);
 		Assert.Contains("sound: bad", log);
-		Assert.Equal(2, Host.Find("lives").Cast<Transform>().Count(t => t.gameObject.activeSelf));
+		Assert.Equal(2, Play.Lives());
 	}
 }
