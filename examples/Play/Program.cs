@@ -81,10 +81,11 @@ public static class Host
 		{
 			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+			bool Numbers() => w.Skip(1).All(n => float.TryParse(n, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
 			if (w.Length == 0) continue;
 			else if (w[0] == "look") Look();
-			else if (w[0] == "wait" && w.Length == 2) Wait(F(1));
-			else if (w[0] == "click" && w.Length == 3) Click(F(1), F(2));
+			else if (w[0] == "wait" && w.Length == 2 && Numbers()) Wait(F(1));
+			else if (w[0] == "click" && w.Length == 3 && Numbers()) Click(F(1), F(2));
 			else if (w[0] == "click" && w.Length == 2) { if (!Click(w[1])) Console.WriteLine("no active object named " + w[1]); }
 			else Console.WriteLine("commands: look | click <name> | click <x> <y> | wait <seconds>");
 		}

@@ -47,4 +47,15 @@ public class CandyTests
 		Assert.DoesNotContain("sound: swap", log);
 		Assert.Equal(top, Row(0));
 	}
+
+	[Fact]
+	public void SwapsKeepEachRowsListOfItsCandies()
+	{
+		Play.Start("candy");
+		CandySequence[] top = Row(0), mid = Row(1);
+		Swap(top[0], top[1]);
+		Swap(top[2], mid[2]);
+		for (int r = 0; r < 2; r++)
+			Assert.Equal(Row(r).OrderBy(c => c.name), Row(r)[0].atachedRow.candyRowArray.elements.OrderBy(c => c.name));
+	}
 }

@@ -40,4 +40,21 @@ public class FiguresTests
 		Assert.Equal(2, Play.Lives());
 		Assert.False(wrong.GetComponent<BoxCollider2D>().enabled);
 	}
+
+	[Fact]
+	public void MoreFiguresToAskThanSetsShowsEachOneAgain()
+	{
+		var log = Play.Start("figures");
+		Game().toAsk = 4;
+		for (int round = 0; round < 4; round++)
+			foreach (FigureStuffController c in Game().figureStuffControllers)
+			{
+				ObjectSequence right = Button(c, true);
+				Assert.Equal(0, Object.FindObjectsOfType<_2dxFX_DesintegrationFX>().Single(fx => fx.gameObject.activeInHierarchy).Desintegration);
+				ClickOn(right);
+			}
+		Assert.True(Play.Until(() => Host.Ended));
+		Assert.Equal(8, log.Count(l => l == "sound: good"));
+		Assert.Contains("GAME RESULT: won", log);
+	}
 }

@@ -47,4 +47,20 @@ public class PlatesTests
 		Assert.Equal(2, log.Count(l => l == "sound: bad"));
 		Assert.Equal(1, Play.Lives());
 	}
+
+	[Fact]
+	public void ClickingTheRightPartAgainLoadsOnlyOnePlate()
+	{
+		var log = Play.Start("plates");
+		Assert.True(Play.Until(() => Plate() != null));
+		Assert.Equal(1, Missing(Plate()));
+		Host.Click("box_for_1");
+		Host.Wait(1);
+		Host.Click("good_shape");
+		Host.Click("good_shape");
+		Assert.True(Play.Until(() => log.Contains("Load new plate")));
+		Host.Wait(3);
+		Assert.Equal(1, log.Count(l => l == "Load new plate"));
+		Assert.False(Host.Ended);
+	}
 }

@@ -1,4 +1,4 @@
-// Scene `ozn`: OznGame with the Ozn prefab (three kinds of saucer), eight points, two rounds (toAsk 1) and three lives.
+// Scene `ozn`: OznGame with the Ozn prefab (three kinds of saucer), eight points, two rounds (toAsk 2) and three lives.
 using UnityEngine;
 
 public static partial class Scenes
@@ -17,6 +17,6 @@ public static partial class Scenes
 		ozn.border = Obj("border", 0, 0, prefabs, 0);
 		game.points = new Transform[8];
 		for (int i = 0; i < 8; i++) game.points[i] = Node("point" + i, -5.25f + 3.5f * (i % 4), i < 4 ? 2 : -2).transform;
-		(game.toAsk, game.destroyDelay) = (1, 0.5f);
+		(game.toAsk, game.destroyDelay) = (2, 0.5f);
 	}
 }

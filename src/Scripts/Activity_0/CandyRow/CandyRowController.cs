@@ -158,13 +158,17 @@ public class CandyRowController : MonoBehaviour
             {
                 firstCandy.atachedRow.candyRowArray.elements[i] = secondCandy;
             }
+            else if (firstCandy.atachedRow.candyRowArray.elements[i] == secondCandy)
+            {
+                firstCandy.atachedRow.candyRowArray.elements[i] = firstCandy;
+            }
         }
 
         for (int i = 0; i < secondCandy.atachedRow.candyRowArray.elements.Length; i++)
         {
-            if (secondCandy.atachedRow.candyRowArray.elements[i] == firstCandy)
+            if (!sameRow && secondCandy.atachedRow.candyRowArray.elements[i] == secondCandy)
             {
-                secondCandy.atachedRow.candyRowArray.elements[i] = secondCandy;
+                secondCandy.atachedRow.candyRowArray.elements[i] = firstCandy;
             }
         }
         Transform firstParent = firstCandy.transform.parent;

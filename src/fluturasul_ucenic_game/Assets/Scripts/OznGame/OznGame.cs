@@ -62,7 +62,7 @@ public class OznGame : Scripts.Interface.MainGameScript
         collectedOzn = new List<Ozn>();
         for (int i = 0; i < points.Length; i++)
         {
-            if (oznRandomnes.randomRule.hasNumbersLeft())
+            if (!oznRandomnes.randomRule.hasNumbersLeft())
             {
                 oznRandomnes.randomRule.Reset();
                 oznRandomnes.randomRule.addBlock(goodOznIndex);
@@ -168,6 +168,7 @@ public class OznGame : Scripts.Interface.MainGameScript
             yield return new WaitForSeconds(Random.Range(0.15f, 0.25f));
         }
         yield return new WaitForSeconds(1.5f);
+        asked++;
         if (asked >= toAsk)
         {
             Debug.Log("END GAME GOOD!");
@@ -175,7 +176,6 @@ public class OznGame : Scripts.Interface.MainGameScript
         }
         else
         {
-            asked++;
             OznSpawn();
         }
     }

@@ -77,7 +77,7 @@ public class SateliteShooterMain : Scripts.Interface.MainGameScript
             if (other.transform.parent.name.StartsWith("Planete"))
             {
                 ObjectSequence followPlanet = other.transform.parent.GetComponent<ObjectSequence>();
-                if (satelites[followPlanet.CurrentChildIndex] == -1)
+                if (currentSatelite != null && satelites[followPlanet.CurrentChildIndex] == -1)
                 {
                     goodFXSoundClip.Play();
                     satelites[followPlanet.CurrentChildIndex] = (int)currentSatelite.CurrentChildIndex;

@@ -112,6 +112,7 @@ public class FigureStuffSequenceManager : MainGameScript
         if (!setSequenceRandomizer.randomRule.hasNumbersLeft())
         {
             setSequenceRandomizer.randomRule.Reset();
+            DisplayRandomFigure();
             return;
         }
         else
@@ -130,6 +131,7 @@ public class FigureStuffSequenceManager : MainGameScript
             
             
             figureElement = figureSet_CurrentChildSequence.CurrentChild.GetComponent<FigureElement>();
+            figureElement.Start();
             
             figureElement.OnReady += DisplayRandomFigure;
 

@@ -325,6 +325,8 @@ public class PlateSequenceController : MainGameScript
     {
         if (type == MouseEventType.MOUSE_DOWN)
         {           
+            //a clicked part answers once
+            target.GetComponent<PolygonCollider2D>().enabled = false;
 
             if (inactiveShapes.Count != 2)
             {

@@ -114,7 +114,7 @@ public class D_ElementSort : MainGameScript
 
         spawnedSequence.setCurrentChildIndex(baseRandomizer.getRandom());
 
-        ObjectSequence setSeq = baseRandomizer.randomRule.getLastBlock() == 0 ? blueSequence : yellowSequence;
+        ObjectSequence setSeq = spawnedSequence.CurrentChild.GetComponent<ObjectSequence>();
         Randomizer elementRand = baseRandomizer.randomRule.getLastBlock() == 0 ? blueElementRandomizer : yellowElementRandomizer;
 
         setSeq.setCurrentChildIndex(elementRand.getRandom());
@@ -122,6 +122,7 @@ public class D_ElementSort : MainGameScript
         soundName = spawnedSequence.CurrentChild.GetComponent<ObjectSequence>().CurrentChild.name;
         sManager.Play(sManager.getLayerByName("VOICE").getSoundByName(soundName));
         bad = 0;
+        clickedSide = -1;
     }
 
     void D_ElementSpawner_ColliderEntered(ColliderEventSystem eventTarget, Collider2D other)
