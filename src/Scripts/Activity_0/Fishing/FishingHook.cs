@@ -68,7 +68,7 @@ public class FishingHook : MonoBehaviour
                 _fish.transform.DOKill();
                 _fish.transform.parent = hookHead.transform;
                 _fish.transform.localPosition = 
-                    _fish.getScale() > 0 ? _fish.rightFishHookPositions[(int)_fish.CurrentChildIndex] : _fish.leftFishHookPositions[(int)_fish.CurrentChildIndex];
+                    _fish.getScale() > 0 ? _fish.rightFishHookPositions[_fish.CurrentChildIndex] : _fish.leftFishHookPositions[_fish.CurrentChildIndex];
                 _fish.transform.DORotate(new Vector3(0, 0, _fish.transform.localScale.x == 1 ? -90 : 90), .5f, RotateMode.Fast).SetEase(Ease.OutExpo);
 
                 SpriteRenderer[] SPfish = _fish.GetComponentsInChildren<SpriteRenderer>();

@@ -80,7 +80,7 @@ public class SateliteShooterMain : Scripts.Interface.MainGameScript
                 if (currentSatelite != null && satelites[followPlanet.CurrentChildIndex] == -1)
                 {
                     goodFXSoundClip.Play();
-                    satelites[followPlanet.CurrentChildIndex] = (int)currentSatelite.CurrentChildIndex;
+                    satelites[followPlanet.CurrentChildIndex] = currentSatelite.CurrentChildIndex;
                     addSatelite(followPlanet);
                     SateliteDone();
                     StartCoroutine(CheckIfGameIsDone());
@@ -129,7 +129,7 @@ public class SateliteShooterMain : Scripts.Interface.MainGameScript
             planetRandom.randomRule.Reset();
             foreach (ObjectSequence active in activePlanets)
             {
-                planetRandom.randomRule.addBlock((int)active.CurrentChildIndex);
+                planetRandom.randomRule.addBlock(active.CurrentChildIndex);
             }
         }
 

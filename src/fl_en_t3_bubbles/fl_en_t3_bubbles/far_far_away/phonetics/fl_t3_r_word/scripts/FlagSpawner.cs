@@ -58,7 +58,7 @@ public class FlagSpawner : MonoBehaviour
         }
 
         //spawn random flag by random sequence
-        spawnedFlag = Instantiate(flagPrefab) as Flag;
+        spawnedFlag = Instantiate(flagPrefab);
 
         //instntiate random word
         spawnedFlag.wordsSequence[sequenceRandomnes.getRandom()].gameObject.SetActive(true);

@@ -166,7 +166,7 @@ public class PlateSequenceController : MainGameScript
         }
 
         //spawn new plate
-        spawnedPlate = Instantiate(platePrefab, new Vector3(0, spawn_Y), Quaternion.identity) as ObjectSequence;
+        spawnedPlate = Instantiate(platePrefab, new Vector3(0, spawn_Y), Quaternion.identity);
         spawnedPlate.setCurrentChildIndex(plateGroupRandomnes.getRandom());
 
         //spawn plate texture
@@ -229,10 +229,10 @@ public class PlateSequenceController : MainGameScript
         if (inactiveShapes.Count == 2)
         {
             //create 2 shape parts
-            ObjectSequence spawnedShapePart1 = Instantiate(spawnedPlate, target.position, transform.rotation) as ObjectSequence;
+            ObjectSequence spawnedShapePart1 = Instantiate(spawnedPlate, target.position, transform.rotation);
             spawnedShapePart1.transform.localScale = new Vector3(1, -1, 1); //adjust to follow click logic
 
-            ObjectSequence spawnedShapePart2 = Instantiate(spawnedPlate, target.position, transform.rotation) as ObjectSequence;
+            ObjectSequence spawnedShapePart2 = Instantiate(spawnedPlate, target.position, transform.rotation);
             spawnedShapePart2.transform.localScale = new Vector3(1, -1, 1);//adjust to follow click logic
 
             //remove animations
@@ -330,7 +330,7 @@ public class PlateSequenceController : MainGameScript
 
             if (inactiveShapes.Count != 2)
             {
-                if (((GameObject)target).name == "good_shape")
+                if (target.name == "good_shape")
                 {
 
                     clapFXSoundclip.Play();
@@ -349,7 +349,7 @@ public class PlateSequenceController : MainGameScript
                     });
 
                 }
-                else if (((GameObject)target).name == "good_shape_2")
+                else if (target.name == "good_shape_2")
                 {
                     clapFXSoundclip.Play();
 
@@ -377,7 +377,7 @@ public class PlateSequenceController : MainGameScript
             {
                 // spawned off shape parts has only one good shape the rest is bad
 
-                if (((GameObject)target).name == "goodShapePart")
+                if (target.name == "goodShapePart")
                 {
 
                     clapFXSoundclip.Play();
@@ -439,7 +439,7 @@ public class PlateSequenceController : MainGameScript
             count++;
             if (count >= inactiveShapes.Count())
             {
-                ParticleSystemCleaner particle = Instantiate(starsFX, spawnedPlate.transform.position, Quaternion.identity) as ParticleSystemCleaner;
+                ParticleSystemCleaner particle = Instantiate(starsFX, spawnedPlate.transform.position, Quaternion.identity);
                 particle.ParticleSystemDone += PlateSequenceController_ParticleSystemDone;
 
                 goodFXSoundclip.Play();
@@ -447,7 +447,7 @@ public class PlateSequenceController : MainGameScript
         }
         else
         {
-            ParticleSystemCleaner particle = Instantiate(starsFX, spawnedPlate.transform.position, Quaternion.identity) as ParticleSystemCleaner;
+            ParticleSystemCleaner particle = Instantiate(starsFX, spawnedPlate.transform.position, Quaternion.identity);
             particle.ParticleSystemDone += PlateSequenceController_ParticleSystemDone;
 
             goodFXSoundclip.Play();

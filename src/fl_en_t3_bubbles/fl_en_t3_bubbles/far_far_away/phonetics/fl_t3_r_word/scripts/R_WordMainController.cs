@@ -60,7 +60,7 @@ public class R_WordMainController : MainGameScript
         {
           
             goodFXSoundclip.Play(); 
-            ParticleSystemCleaner particle = Instantiate(starsParticleFX[index], Vector3.zero, Quaternion.identity) as ParticleSystemCleaner;
+            ParticleSystemCleaner particle = Instantiate(starsParticleFX[index], Vector3.zero, Quaternion.identity);
             particle.ParticleSystemDone += R_WordMainController_ParticleSystemDone;
 
 
