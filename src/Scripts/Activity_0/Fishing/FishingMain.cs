@@ -63,8 +63,7 @@ public class FishingMain : MainGameScript
         {
             if (lifeHud != null)
             {
-                int rem = lifeHud.decreaseLifes();
-                if (rem <= 0)
+                if (lifeHud.decreaseLifes() <= 0)
                 {
                     Debug.Log("END GAME BAD!");
                     die(0);

@@ -35,7 +35,7 @@ public class C_Sequence : ObjectSequence
         {
             if (sequenceState != State.READY)
                 return;
-            OnClick?.Invoke(CurrentChildIndex == 0? true : false);
+            OnClick?.Invoke(CurrentChildIndex == 0);
         }
     }
 

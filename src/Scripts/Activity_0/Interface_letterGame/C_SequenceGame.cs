@@ -168,9 +168,7 @@ public class C_SequenceGame : MainGameScript
                     }
                 }
                 bubuHead.setCurrentChildIndex(2);
-                int remainigLifes = lifeHud.decreaseLifes();
-
-                if (remainigLifes <= 0)
+                if (lifeHud.decreaseLifes() <= 0)
                 {
                     DOTween.KillAll();
                     Debug.Log("END GAME BAD!");

@@ -56,10 +56,7 @@ public class SyllableSnowmanCountGame : MainGameScript
 		{
 			int[] g = groups[i].group;
 
-			int r1 = g[0];
-			int r2 = g[1];
-
-			groupRandomizers[i] = new Randomizer(r1, r2);
+			groupRandomizers[i] = new Randomizer(g[0], g[1]);
 		}
 
 		//create event system on snowmans

@@ -60,21 +60,17 @@ public class BusGameManaager : Scripts.Interface.MainGameScript
         questionRandomnes = new Randomizer(questions);
 
         //traffic light
-        MouseEventSystem mouseTrafficLight = trafficLight.AddComponent<MouseEventSystem>();
-        mouseTrafficLight.MouseEvent += OnLightClick;
+        trafficLight.AddComponent<MouseEventSystem>().MouseEvent += OnLightClick;
       
         foreach (GameObject kid in kids)
         {
-            MouseEventSystem kidMouse = kid.AddComponent<MouseEventSystem>();
-            kidMouse.MouseEvent += OnKidClick;
+            kid.AddComponent<MouseEventSystem>().MouseEvent += OnKidClick;
         }
 
         // reload
-        MouseEventSystem reloadMouse = reload.AddComponent<MouseEventSystem>();
-        reloadMouse.MouseEvent += DoReload;
+        reload.AddComponent<MouseEventSystem>().MouseEvent += DoReload;
         //listen again
-        MouseEventSystem listenAgainMouse = relistenButton.AddComponent<MouseEventSystem>();
-        listenAgainMouse.MouseEvent += DoRelisten;
+        relistenButton.AddComponent<MouseEventSystem>().MouseEvent += DoRelisten;
 
         //busEvents
         bus.OnPointReached += Bus_OnPointReached;

@@ -69,8 +69,7 @@ public class FigureStuffSequenceManager : MainGameScript
             this.target = target;
             goodFXSoundclip.Play();
             // Starts corrects animations.
-            ParticleSystemCleaner instance = Instantiate(starsFXParticles, target.transform.position, Quaternion.identity);
-             instance.ParticleSystemDone += FigureStuffSequenceManager_ParticleSystemDone;
+            Instantiate(starsFXParticles, target.transform.position, Quaternion.identity).ParticleSystemDone += FigureStuffSequenceManager_ParticleSystemDone;
         }
     }
 

@@ -62,7 +62,7 @@ public class FacePuzzleGame : MainGameScript
             {
                 #region CorrectAnswer
 
-                ParticleSystemCleaner part =  Instantiate(goodStarsFX, target.transform.position, Quaternion.identity);
+                Instantiate(goodStarsFX, target.transform.position, Quaternion.identity);
 
                 goodFXSoundClip.Play();
 

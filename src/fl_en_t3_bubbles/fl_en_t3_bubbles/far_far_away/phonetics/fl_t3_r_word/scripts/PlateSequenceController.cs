@@ -439,16 +439,14 @@ public class PlateSequenceController : MainGameScript
             count++;
             if (count >= inactiveShapes.Count())
             {
-                ParticleSystemCleaner particle = Instantiate(starsFX, spawnedPlate.transform.position, Quaternion.identity);
-                particle.ParticleSystemDone += PlateSequenceController_ParticleSystemDone;
+                Instantiate(starsFX, spawnedPlate.transform.position, Quaternion.identity).ParticleSystemDone += PlateSequenceController_ParticleSystemDone;
 
                 goodFXSoundclip.Play();
             }
         }
         else
         {
-            ParticleSystemCleaner particle = Instantiate(starsFX, spawnedPlate.transform.position, Quaternion.identity);
-            particle.ParticleSystemDone += PlateSequenceController_ParticleSystemDone;
+            Instantiate(starsFX, spawnedPlate.transform.position, Quaternion.identity).ParticleSystemDone += PlateSequenceController_ParticleSystemDone;
 
             goodFXSoundclip.Play();
         }
@@ -513,8 +511,7 @@ public class PlateSequenceController : MainGameScript
 
             Instantiate(sparkleFX, target.transform.position, Quaternion.identity);
 
-            int lifes = lifeHud.decreaseLifes();
-            if (lifes <= 0)
+            if (lifeHud.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD!");
 

@@ -60,8 +60,7 @@ public class R_WordMainController : MainGameScript
         {
           
             goodFXSoundclip.Play(); 
-            ParticleSystemCleaner particle = Instantiate(starsParticleFX[index], Vector3.zero, Quaternion.identity);
-            particle.ParticleSystemDone += R_WordMainController_ParticleSystemDone;
+            Instantiate(starsParticleFX[index], Vector3.zero, Quaternion.identity).ParticleSystemDone += R_WordMainController_ParticleSystemDone;
 
 
         }
@@ -72,9 +71,7 @@ public class R_WordMainController : MainGameScript
 
             if(lifeHud != null)
             {
-                int lifes = lifeHud.decreaseLifes();
-
-                if (lifes <= 0)
+                if (lifeHud.decreaseLifes() <= 0)
                 {
                     Debug.Log("END GAME BAD!");
                     die(0);
