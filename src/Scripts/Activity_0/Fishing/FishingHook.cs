@@ -71,9 +71,9 @@ public class FishingHook : MonoBehaviour
                     _fish.getScale() > 0 ? _fish.rightFishHookPositions[_fish.CurrentChildIndex] : _fish.leftFishHookPositions[_fish.CurrentChildIndex];
                 _fish.transform.DORotate(new Vector3(0, 0, _fish.transform.localScale.x == 1 ? -90 : 90), .5f, RotateMode.Fast).SetEase(Ease.OutExpo);
 
-                SpriteRenderer[] SPfish = _fish.GetComponentsInChildren<SpriteRenderer>();
+                SpriteRenderer[] fishRenderers = _fish.GetComponentsInChildren<SpriteRenderer>();
                 foreach
-                    (SpriteRenderer spriteR in SPfish)
+                    (SpriteRenderer spriteR in fishRenderers)
                 {
                     spriteR.sortingOrder += 1;
                 }

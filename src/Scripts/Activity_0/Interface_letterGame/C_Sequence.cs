@@ -25,11 +25,11 @@ public class C_Sequence : ObjectSequence
     {
         if (Application.isPlaying)
         {
-            gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += C_ObjectSequence_MouseEvent;
+            gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += C_Sequence_MouseEvent;
         }
     }
 
-    private void C_ObjectSequence_MouseEvent(ObjectSequence target, MouseEventType type)
+    private void C_Sequence_MouseEvent(ObjectSequence target, MouseEventType type)
     {
         if (type == MouseEventType.MouseDown)
         {

@@ -133,14 +133,14 @@ public class SateliteShooterMain : Scripts.Interface.MainGameScript
             }
         }
 
-        int ran = planetRandom.getRandom();
-        DOTweenPath randomOrbitPath = orbits[ran];
-        var go = Instantiate(planetPrefab, randomOrbitPath.gameObject.transform.position, Quaternion.identity);
-        go.setCurrentChildIndex(ran);
-        activePlanets.Add(go);
-        go.transform.DOPath(randomOrbitPath.path.wps, orbitSpeed, PathType.CatmullRom, PathMode.TopDown2D, 10).SetEase(Ease.Linear);
-        addSatelite(go);
-        StartCoroutine(OrbitTweenDone(go));
+        int planetIndex = planetRandom.getRandom();
+        DOTweenPath randomOrbitPath = orbits[planetIndex];
+        var planet = Instantiate(planetPrefab, randomOrbitPath.gameObject.transform.position, Quaternion.identity);
+        planet.setCurrentChildIndex(planetIndex);
+        activePlanets.Add(planet);
+        planet.transform.DOPath(randomOrbitPath.path.wps, orbitSpeed, PathType.CatmullRom, PathMode.TopDown2D, 10).SetEase(Ease.Linear);
+        addSatelite(planet);
+        StartCoroutine(OrbitTweenDone(planet));
     }
 
     IEnumerator OrbitTweenDone(ObjectSequence planet)

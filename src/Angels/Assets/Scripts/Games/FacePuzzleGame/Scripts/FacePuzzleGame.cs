@@ -46,7 +46,7 @@ public class FacePuzzleGame : MainGameScript
         goodFXSoundClip = SoundManager.getInstance().addSound(goodFXClip, "SFX");
         badFXSoundClip = SoundManager.getInstance().addSound(badFXClip, "SFX");
         
-       PutQ();
+       PutQuestion();
     }
 
     void DoPieceClick(GameObject target, MouseEventType type)
@@ -113,7 +113,7 @@ public class FacePuzzleGame : MainGameScript
         }
     }
 
-    void PutQ()
+    void PutQuestion()
     {
         if (asked >= Rounds)
         {
@@ -202,7 +202,7 @@ public class FacePuzzleGame : MainGameScript
 
         yield return new WaitForSeconds(1.2f);
 
-        PutQ();
+        PutQuestion();
     }
 
     IEnumerator DoInitialFadeIn(List<SpriteRenderer> renderers)

@@ -110,7 +110,7 @@ public class D_ElementSort : MainGameScript
         sManager.CleanUp();
         spawnedSequence   = Instantiate<ObjectSequence>(baseSequence, new Vector3(0, 8), transform.rotation);
 
-        spawnedSequence.gameObject.AddComponent<ColliderEventSystem>().ColliderEntered += D_ElementSpawner_ColliderEntered;
+        spawnedSequence.gameObject.AddComponent<ColliderEventSystem>().ColliderEntered += D_ElementSort_ColliderEntered;
 
         spawnedSequence.setCurrentChildIndex(baseRandomizer.getRandom());
 
@@ -125,7 +125,7 @@ public class D_ElementSort : MainGameScript
         clickedSide = -1;
     }
 
-    void D_ElementSpawner_ColliderEntered(ColliderEventSystem eventTarget, Collider2D other)
+    void D_ElementSort_ColliderEntered(ColliderEventSystem eventTarget, Collider2D other)
     {
        
         if(other.tag == "wall")
